@@ -1,0 +1,13 @@
+create table Users (ID integer primary key, User_Name text, Password text, user_code text, Par_Code text, typeid text, fatherid text, MJ text, ParterID text, StationCode text);
+create table Parter (ID text primary key, Par_Name text, FatherID text);
+create table Popedom (Par_Code text, Res_Code text);
+create table AJ (ajbh text not null primary key, hphm text, hpzl text, wfdd text, wfsj text, wfxw text, mj text, cljg text, clsj text, hgbz text, lrsj datetime default current_timestamp);
+create table AJHXZ (ajbh text, qzcs text, kldd text, mj text, lrsj datetime default current_timestamp);
+create table ZDLQX (hphm text, hpzl text, wfdd text, wfsj text, wfxw text, mj text, lrsj datetime default current_timestamp);
+create table JC (hphm text, hpzl text, jcdd text, jcjg text, mj text, lrsj datetime default current_timestamp);
+create table CYJL (hphm text, hpzl text, clsbdh text, cyjg text, cyr text, sbxlh text, lrsj datetime default current_timestamp);
+create table RGJY (hphm text, hpzl text, xmdm text, xmjg text, jyy text, lrsj datetime default current_timestamp);
+create table PICVID (ajbh text, lx text, wjm text, nr text, lrsj datetime default current_timestamp);
+create table SPDZ (ajbh text, spdz text, lrsj datetime default current_timestamp);
+create table BXD (sbxlh text, gzms text, bxr text, lxdh text, lrsj datetime default current_timestamp);
+create table CJD (hphm text, hpzl text, clsbdh text, cjdw text, mj text, lrsj datetime default current_timestamp);
