@@ -20,7 +20,7 @@ public class Tests
     [TestFixtureSetUp]
     public void AddUser()
     {
-        DbHelper.Execute("insert into Users (ID, User_Name, Password, user_code, Par_Code, typeid, fatherid, MJ, ParterID, StationCode) values (7, 'zhang', 'pw', 'U7', 'P01', '1', 'F0', '510001', 'D2', 'S09')");
+        DbHelper.Execute("insert into Users (ID, User_Name, Password, user_code, Par_Code, typeid, fatherid, MJ, ParterID, StationCode) values (7, 'zhang', @pw, 'U7', 'P01', '1', 'F0', '510001', 'D2', 'S09')", "pw", User.HashPassword("pw", null));
         DbHelper.Execute("insert into Parter (ID, Par_Name, FatherID) values ('D2', '二大队', 'D1')");
         DbHelper.Execute("insert into Popedom (Par_Code, Res_Code) values ('P01', 'R_AJ')");
     }
@@ -41,6 +41,8 @@ public class Tests
     {
         StringAssert.Contains("<code>1</code><message>读取成功</message></head><body><row><ID>7</ID><User_Name>zhang</User_Name><Par_Code>P01</Par_Code><ParterID>D2</ParterID><MJ>510001</MJ></row>", Call("1", "<user_name>zhang</user_name><password>pw</password>"));
         StringAssert.Contains("<code>0</code><message>用户名或密码错误", Call("1", "<user_name>zhang</user_name><password>x</password>"));
+        StringAssert.Contains("<code>0</code>", Call("1", "<user_name>zhang</user_name><password>" + User.GetUserInfoByName("zhang").Tables[0].Rows[0]["Password"] + "</password>"));
+        StringAssert.Contains("<code>0</code>", Call("1", "<user_name>zhang</user_name>"));
         StringAssert.Contains("<StationCode>S09</StationCode>", Call("24", "<MJ>510001</MJ>"));
         StringAssert.Contains("<code>0</code>", Call("24", "<MJ>0</MJ>"));
     }

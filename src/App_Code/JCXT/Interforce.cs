@@ -108,10 +108,17 @@ namespace JCXT.DAL
             return Result("1", "读取成功", row + "</row>");
         }
 
-        //登录
+        //登录：Password 与 User.HashPassword 所存散列比对
         public static string ZhuCe(string WriteXmlDoc)
         {
-            return Select("select ID, User_Name, Par_Code, ParterID, MJ from Users where User_Name=@User_Name and Password=@Password", "User_Name,Password", WriteXmlDoc, "用户名或密码错误");
+            object[] args = Fields(WriteXmlDoc, "User_Name,Password");
+            DataTable dt = User.GetUserInfoByName((string)args[1]).Tables[0];
+            string stored = dt.Rows.Count == 0 ? "" : validate.ValidateValue(dt.Rows[0]["Password"]);
+            if (args[3] == null || !stored.Contains(":") || User.HashPassword((string)args[3], stored) != stored)
+            {
+                return Result("0", "用户名或密码错误", "");
+            }
+            return Select("select ID, User_Name, Par_Code, ParterID, MJ from Users where User_Name=@User_Name", "User_Name", WriteXmlDoc, null);
         }
 
         //警员初始岗位
