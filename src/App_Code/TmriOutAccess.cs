@@ -117,25 +117,21 @@ public class TmriOutAccess : System.Web.Services.WebService
     }
     private string AJJGINFOR(string WriteXmlDoc)
     {
-        JCXT.DAL.Interforce DA = new JCXT.DAL.Interforce();
         return JCXT.DAL.Interforce.AJJGINFOR(WriteXmlDoc);
     }
     //警综登陆
     private string ZhuCe(string WriteXmlDoc)
     {
-        JCXT.DAL.Interforce DA = new JCXT.DAL.Interforce();
         return JCXT.DAL.Interforce.ZhuCe(WriteXmlDoc);
     }
     //图片视频
     private string InsertPicVid(string WriteXmlDoc)
     {
-        JCXT.DAL.Interforce DA = new JCXT.DAL.Interforce();
         return JCXT.DAL.Interforce.InsertPicVid(WriteXmlDoc);
     }
     //处罚信息
     private string Getjbxxwg(string WriteXmlDoc)
     {
-        JCXT.DAL.Interforce DA = new JCXT.DAL.Interforce();
         return JCXT.DAL.Interforce.GetJBXXWG(WriteXmlDoc);
     }
     //是否存在违章数据
@@ -158,13 +154,11 @@ public class TmriOutAccess : System.Web.Services.WebService
     }
     private string GetFirstStationCode(string WriteXmlDoc)
     {
-        JCXT.DAL.Interforce DA = new JCXT.DAL.Interforce();
         return JCXT.DAL.Interforce.GetFirstStationCode(WriteXmlDoc);
     }
     //案件行政强制
     private string InsertAJhxz(string WriteXmlDoc)
     {
-        JCXT.DAL.Interforce DA = new JCXT.DAL.Interforce();
         return JCXT.DAL.Interforce.Addhxz(WriteXmlDoc);
     }
     //回跟查
@@ -200,22 +194,18 @@ public class TmriOutAccess : System.Web.Services.WebService
     }
     private string InsertAJ(string WriteXmlDoc)
     {
-        JCXT.DAL.Interforce DA = new JCXT.DAL.Interforce();
         return JCXT.DAL.Interforce.Add(WriteXmlDoc);
     }
     private string GetPoliceResult(string WriteXmlDoc)
     {
-        JCXT.DAL.Interforce DA = new JCXT.DAL.Interforce();
         return JCXT.DAL.Interforce.GetPoliceResult(WriteXmlDoc);
     }
     private string GetPoliceResultbyOne(string WriteXmlDoc)
     {
-        JCXT.DAL.Interforce DA = new JCXT.DAL.Interforce();
         return JCXT.DAL.Interforce.GetPoliceResultbyOne(WriteXmlDoc);
     }
     private string InsertOutCheck(string WriteXmlDoc)
     {
-        JCXT.DAL.Interforce DA = new JCXT.DAL.Interforce();
         return JCXT.DAL.Interforce.AddVerify(WriteXmlDoc);
     }
     //新疆辅警拆解单
@@ -228,7 +218,6 @@ public class TmriOutAccess : System.Web.Services.WebService
     private string GetGongAnCarInfor(string WriteXmlDoc)
     {
         string xml = "1";
-        System.Text.StringBuilder str = new System.Text.StringBuilder();
         string result = "";
         XMLReader reader = new XMLReader(WriteXmlDoc, "root/querycondition");
 
@@ -252,7 +241,6 @@ public class TmriOutAccess : System.Web.Services.WebService
     private string GetGongAnYSCarInfor(string WriteXmlDoc)
     {
         string xml = "1";
-        System.Text.StringBuilder str = new System.Text.StringBuilder();
         string result = "";
         XMLReader reader = new XMLReader(WriteXmlDoc, "root/querycondition");
 
