@@ -53,7 +53,7 @@ public class TmriOutAccess : System.Web.Services.WebService
                 reader = AddCYJLb(WriteXmlDoc);
                 break;
             case "17":
-                reader = rgjcxm(WriteXmlDoc);
+                reader = rgjyxm(WriteXmlDoc);
                 break;
 
             case "18":
@@ -67,10 +67,10 @@ public class TmriOutAccess : System.Web.Services.WebService
                 reader = GetPoliceResultbyOne(WriteXmlDoc);//查询某个案件的处理结果
                 break;
             case "21":
-                reader = WirteHgbz(WriteXmlDoc);//回跟查
+                reader = WriteHgbz(WriteXmlDoc);//回跟查
                 break;
             case "22":
-                reader = ADDCYCYJLBPAD(WriteXmlDoc);
+                reader = AddCYJLbPDA(WriteXmlDoc);
                 break;
             case "23":
                 reader = InsertAJhxz(WriteXmlDoc);//案件行政
@@ -103,7 +103,7 @@ public class TmriOutAccess : System.Web.Services.WebService
                 reader = InsertAJ(WriteXmlDoc);
                 break;
             case "D404":
-                reader = ADDCYCYJLBPAD(WriteXmlDoc);
+                reader = AddCYJLbPDA(WriteXmlDoc);
                 break;
 
 
@@ -162,7 +162,7 @@ public class TmriOutAccess : System.Web.Services.WebService
         return JCXT.DAL.Interforce.Addhxz(WriteXmlDoc);
     }
     //回跟查
-    private string WirteHgbz(string WriteXmlDoc)
+    private string WriteHgbz(string WriteXmlDoc)
     {
         return JCXT.DAL.Interforce.Updatehgbz(WriteXmlDoc);
     }
@@ -171,11 +171,11 @@ public class TmriOutAccess : System.Web.Services.WebService
         return JCXT.DAL.Interforce.ADDBXD(WriteXmlDoc);
 
     }
-    private string rgjcxm(string WriteXmlDoc)
+    private string rgjyxm(string WriteXmlDoc)
     {
         return JCXT.DAL.Interforce.rgjyxm(WriteXmlDoc);
     }
-    private string ADDCYCYJLBPAD(string WriteXmlDoc)
+    private string AddCYJLbPDA(string WriteXmlDoc)
     {
         return JCXT.DAL.Interforce.AddCYJLbPDA(WriteXmlDoc);
     }
