@@ -51,11 +51,11 @@ public class MyPrincipal : IPrincipal
         identity = new MyIdentity(userName);
 
         permissionList = getuserpremissions(((MyIdentity)identity).Par_Code);
-        string jedi = GetUserRole(((MyIdentity)identity).ID);
-        string[] jediType = jedi.Split('|');
-        role = jediType[0];
-        _ParterID = jediType[1];
-        _FatherID = GetUserFaterParterFatherID(jediType[1]);
+        string userRole = GetUserRole(((MyIdentity)identity).ID);
+        string[] roleParts = userRole.Split('|');
+        role = roleParts[0];
+        _ParterID = roleParts[1];
+        _FatherID = GetUserFaterParterFatherID(roleParts[1]);
     }
     /// <summary>
     /// 是否该角色
@@ -83,8 +83,8 @@ public class MyPrincipal : IPrincipal
     public ArrayList getuserpremissions(string par_code)
     {
         ArrayList arr=new  ArrayList ();
-DataSet ts= JCXT.DAL.Parter.GetPopedomInfoByPar_Code(par_code);
-foreach (DataRow r in ts.Tables[0].Rows)
+DataSet ds= JCXT.DAL.Parter.GetPopedomInfoByPar_Code(par_code);
+foreach (DataRow r in ds.Tables[0].Rows)
         {
             arr.Add(r["Res_Code"].ToString());
         }
